@@ -14,8 +14,8 @@ static class Program
         // Scene 2 is the level; the win goes on to scene 3, the same level again.
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Host.Reset();
-        Host.Register(2, Level);
-        Host.Register(3, Level);
+        Host.Register(2, () => door = Build.LevelScene());
+        Host.Register(3, () => door = Build.LevelScene());
         Host.Load(2);
         for (string line; (line = Console.ReadLine()) != null;)
         {
@@ -53,9 +53,16 @@ static class Program
         return $"frame {Host.frame} scene {Host.scene} level {StoryScr.instance.nowLevel} hero ({h.x:0.00}, {h.y:0.00}) " +
             $"camera ({c.x:0.00}, {c.y:0.00}) door {(door.activeSelf ? "shown" : "hidden")}";
     }
+}
 
-    // The level: the story's core; to the right a plate opening a door, a checkpoint and the win; a pit to the left.
-    static void Level()
+/// <summary>Builds a story level scene of the real classes, as the engine would load it.</summary>
+public static class Build
+{
+    public const int HeroLayer = 8;
+
+    /// <summary>The story's core: game, story, the hero (no ground), the camera following it, sound,
+    /// music, the story UI with its arrows and the Android bridge.</summary>
+    public static StoryScr Core()
     {
         // Game and story, in this order: StoryScr's Awake overrides the level GameScr's writes.
         Go("game").Add<GameScr>();
@@ -68,11 +75,10 @@ static class Program
         // The hero on the ground, and the camera following it.
         var hero = Go("hero", 0, 0.5f);
         hero.tag = "Player";
-        hero.layer = 8;
+        hero.layer = HeroLayer;
         hero.Add<Rigidbody2D>();
         Box(hero);
         hero.Add<HeroScr>().key = Go("key", 0, 0, hero.transform, false);
-        Solid("ground", 40, -0.5f, 100, 1);
         var cam = Go("camera");
         cam.transform.position = new Vector3(0, 0, -10);
         cam.tag = "MainCamera";
@@ -98,9 +104,18 @@ static class Program
         Box(start.arR, 1, 1, true);
         start.arPause = Go("arPause", 7, 4, ui.transform);
         Go("andbri").Add<AndBri>();
+        return story;
+    }
+
+    /// <summary>The level: ground with a pit to the left; to the right a plate opening a door, a
+    /// checkpoint and the win. Returns the door.</summary>
+    public static GameObject LevelScene()
+    {
+        Core();
+        Solid("ground", 40, -0.5f, 100, 1);
 
         // The plate, flush with the ground, opens the door wall behind it once.
-        door = Solid("door", 6, 1.5f, 0.5f, 3);
+        var door = Solid("door", 6, 1.5f, 0.5f, 3);
         var doorScr = door.Add<DoorScr>();
         doorScr.type = 1;
         var plate = Go("plate", 3, -0.05f);
@@ -109,7 +124,7 @@ static class Program
         Box(plate, 1, 0.1f);
         plate.Add<AudioSource>();
         var button = plate.Add<GameButtonScr>();
-        button.layerMask = 1 << hero.layer;
+        button.layerMask = 1 << HeroLayer;
         button.dson = new DoSmthOnScr[] { doorScr };
 
         // The checkpoint saves story level 5 and keeps the door open when the level is loaded again.
@@ -122,9 +137,10 @@ static class Program
         Solid("pitFloor", -14, -3.5f, 6, 1);
         Trigger("pit", -14, -2, 6, 2).Add<KillScr>().respawn_place = new Vector2(0, 0.5f);
         Trigger("win", 13, 1).Add<triggerWinScr>();
+        return door;
     }
 
-    static GameObject Go(string name, float x = 0, float y = 0, Transform parent = null, bool active = true)
+    public static GameObject Go(string name, float x = 0, float y = 0, Transform parent = null, bool active = true)
     {
         var go = new GameObject(name);
         if (parent != null) go.transform.parent = parent;
@@ -133,9 +149,9 @@ static class Program
         return go;
     }
 
-    static T Add<T>(this GameObject go) where T : Component, new() => go.AddComponent<T>();
+    public static T Add<T>(this GameObject go) where T : Component, new() => go.AddComponent<T>();
 
-    static BoxCollider2D Box(GameObject go, float w = 1, float h = 1, bool trigger = false)
+    public static BoxCollider2D Box(GameObject go, float w = 1, float h = 1, bool trigger = false)
     {
         var bc = go.AddComponent<BoxCollider2D>();
         bc.size = new Vector2(w, h);
@@ -143,16 +159,16 @@ static class Program
         return bc;
     }
 
-    static GameObject Solid(string name, float x, float y, float w, float h) { var g = Go(name, x, y); Box(g, w, h); return g; }
+    public static GameObject Solid(string name, float x, float y, float w, float h) { var g = Go(name, x, y); Box(g, w, h); return g; }
 
-    static GameObject Trigger(string name, float x, float y, float w = 1, float h = 2)
+    public static GameObject Trigger(string name, float x, float y, float w = 1, float h = 2)
     {
         var g = Go(name, x, y);
         Box(g, w, h, true);
         return g;
     }
 
-    static AudioClip[] Clips(string name, int n)
+    public static AudioClip[] Clips(string name, int n)
     {
         var clips = new AudioClip[n];
         for (int i = 0; i < n; i++) clips[i] = new AudioClip(name + i);

@@ -7,8 +7,8 @@ public class SceneTests
 {
     static HeroScr H => World.Hero;
     static Vector3 Cam => Camera.main.transform.position;
-    static GameObject G(string n, float x = 0, float y = 0, Transform p = null, bool a = true) => World.Go(n, x, y, p, a);
-    static GameObject Tr(string n, float x) => World.Trigger(n, x, 0);
+    static GameObject G(string n, float x = 0, float y = 0, Transform p = null, bool a = true) => Build.Go(n, x, y, p, a);
+    static GameObject Tr(string n, float x) => Build.Trigger(n, x, 0);
 
     static void Key(KeyCode k, bool down, float s)
     {
@@ -33,7 +33,7 @@ public class SceneTests
 
     static GameObject Plate<P>(float x, int layer, params DoSmthOnScr[] ds) where P : Component, new()
     {
-        var g = World.Trigger("plate", x, 0.2f, 1, 0.4f);
+        var g = Build.Trigger("plate", x, 0.2f, 1, 0.4f);
         G("base", 0, 0, g.transform);
         G("top", 0, 0.1f, g.transform);
         g.Add<AudioSource>();
@@ -235,12 +235,12 @@ public class SceneTests
         {
             World.Stage(0).Add<part0scr>();
             Tr("kill", 10).Add<KillScr>().respawn_place = new Vector2(-5, 1);
-            World.Solid("spikes", 15, 1, 1, 1).Add<KillScr>().respawn_place = new Vector2(-8, 1);
+            Build.Solid("spikes", 15, 1, 1, 1).Add<KillScr>().respawn_place = new Vector2(-8, 1);
             Tr("restart", 20).Add<KillScr>().goRestart = true;
             Tr("lose", 30).Add<KillScr>().goLose = true;
             Tr("shape", 40).Add<shapeGame2scr>();
-            World.Solid("destroyer", 50, 1, 2, 1).Add<DestroyerScr>();
-            World.Box(crate = G("crate", 50, 4)).gameObject.Add<Rigidbody2D>();
+            Build.Solid("destroyer", 50, 1, 2, 1).Add<DestroyerScr>();
+            Build.Box(crate = G("crate", 50, 4)).gameObject.Add<Rigidbody2D>();
             (far = G("far")).Add<DestroyPosScr>();
         });
         Host.Seconds(1);
@@ -272,7 +272,7 @@ public class SceneTests
             grow = G("grow", 0, 40);
             var ta = grow.Add<TransformAnimScr>();
             (ta.scaleSpeed, ta.endScale) = (0.1f, new Vector3(2, 2, 1));
-            World.Box(panel = G("panel", -5, 3));
+            Build.Box(panel = G("panel", -5, 3));
             var d = panel.Add<DragPlaftorm>();
             (d.isX, d.minMaxY, d.gear, d.ps) = (false, new Vector2(2, 4), (gear = G("gear")).transform, ps = G("ps").Add<ParticleSystem>());
         });
@@ -360,7 +360,7 @@ public class SceneTests
             sw.Add<SicretWayScr>();
             var tt = (txt = World.Text("txt")).gameObject.Add<TextTimerScr>();
             (tt.cd, tt.keys) = (1, new[] { "text1_5", "3dot" });
-            World.Box(star = G("star", 60, 5), 1, 1, true);
+            Build.Box(star = G("star", 60, 5), 1, 1, true);
             star.Add<Rigidbody2D>().gravityScale = 0;
             var head = G("head", 0, 0, star.transform);
             light = G("l", 0, 0, G("a", 0, 0, head.transform).transform).Add<SpriteRenderer>();

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static World;
+using static Build;
 
 public class StageTests
 {

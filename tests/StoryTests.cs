@@ -4,7 +4,7 @@ using Xunit;
 
 public class StoryTests
 {
-    static GameObject G(string n, float x = 0, float y = 0, Transform p = null, bool a = true) => World.Go(n, x, y, p, a);
+    static GameObject G(string n, float x = 0, float y = 0, Transform p = null, bool a = true) => Build.Go(n, x, y, p, a);
     static T F<T>() where T : Object => Object.FindObjectOfType<T>();
     static int Count<T>() where T : Object => Object.FindObjectsOfType<T>().Length;
 
@@ -108,11 +108,11 @@ public class StoryTests
             Set(p, "txt2 txt3", f => G(f, 0, 0, null, false));
             p.btnr = G("btnr", 5, 3);
             p.btnr.Add<ButtonInGameScr>();
-            World.Box(p.btnr, 1, 1, true);
+            Build.Box(p.btnr, 1, 1, true);
             var r = G("rope", 2, 2);
             r.Add<LineRenderer>();
             p.lrs = r.Add<LikeRopeScr>();
-            p.t14b = World.Trigger("t14b", 4, 0.5f).Add<Triger14bscr>();
+            p.t14b = Build.Trigger("t14b", 4, 0.5f).Add<Triger14bscr>();
         }, 13);
         Host.Frames(2);
         var lr = p.lrs.GetComponent<LineRenderer>();
@@ -294,12 +294,12 @@ public class StoryTests
         var c = g.circ = Host.Prefab(G("circ"));
         c.Add<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         c.Add<SpriteRenderer>();
-        World.Box(c, 1, 1, true);
+        Build.Box(c, 1, 1, true);
         c.Add<Circle01scr>().boom = g.boom;
         g.lightObj = Host.Prefab(G("light"));
         g.lightObj.Add<LineRenderer>();
         var cb = G("cb", 66, 5);
-        World.Box(cb);
+        Build.Box(cb);
         cb.Add<Clickboom>().boom = g.boom;
     }
 
@@ -413,7 +413,7 @@ public class StoryTests
     {
         var b = G(n, x, y, null, a);
         b.Add<SpriteRenderer>();
-        World.Box(b);
+        Build.Box(b);
         b.Add<p27buttonScr>().type = type;
         return b;
     }
