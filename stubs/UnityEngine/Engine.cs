@@ -115,13 +115,7 @@ namespace UnityEngine
         public float volume = 1, pitch = 1;
         /// <summary>Every clip this source has played, in order (stand-in state).</summary>
         public List<AudioClip> played = new List<AudioClip>();
-        public bool isPlaying { get; private set; }
-
-        public void Play()
-        {
-            isPlaying = true;
-            played.Add(clip);
-        }
+        public void Play() => played.Add(clip);
 
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1) => played.Add(oneShot);
         internal override void Cloned() => played = new List<AudioClip>();

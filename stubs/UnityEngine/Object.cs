@@ -65,8 +65,6 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
-        public GameObject() : this("New Game Object") { }
-
         public Transform transform => (Transform)components[0];
         public bool activeSelf => self;
         public bool activeInHierarchy =>
