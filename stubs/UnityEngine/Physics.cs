@@ -67,7 +67,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static Vector2 gravity = new Vector2(0, -9.81f);
+        internal static readonly Vector2 gravity = new Vector2(0, -9.81f);
         const float Skin = 0.01f;
         internal static List<(Collider2D a, Collider2D b)> contacts = new List<(Collider2D, Collider2D)>();
         static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
