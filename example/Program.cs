@@ -89,14 +89,14 @@ public static class Build
         follow.minXAndY = new Vector2(-1000, -1000);
         follow.maxXAndY = new Vector2(1000, 1000);
 
-        // Sound, music, the story UI and its arrows.
+        // Sound, music, the story UI and its arrows (under the camera, so they stay on screen).
         var sound = Go("sound");
         sound.Add<AudioSource>();
         sound.Add<SoundBarScr>().clips = Clips("sound", 25);
         var music = Go("music");
         music.Add<AudioSource>();
         music.Add<setMusicOLevelScr>().music = Clips("music", 5);
-        var ui = Go("ui").Add<StoryUIscr>();
+        var ui = Go("ui", 0, 0, cam.transform).Add<StoryUIscr>();
         var start = ui.gameObject.Add<StartStory>();
         start.arHelp = Go("arHelp", -5, 3, ui.transform);
         start.arR = Go("arR", 5, -3, ui.transform);

@@ -150,7 +150,7 @@ public class CameraFollowScr : MonoBehaviour
             {
                 vec.y = vec.y * (5f / 3.5f);
             }
-            if (vec.y >= 0.7f)
+            else if (vec.y >= 0.7f)
             {
                 vec.y = 1f;
             }

@@ -34,10 +34,10 @@ public static class MyConst
     }
 
     /// <summary>
-    /// Degrees of the line from b to a, plus offset.
+    /// Degrees of the line from b to a with x mirrored (a to the left and level gives 0), plus offset.
     /// </summary>
     public static float getAngle(Vector2 a, Vector2 b, float offset)
     {
-        return Mathf.Atan2(a.y - b.y, a.x - b.x) * Mathf.Rad2Deg + offset;
+        return Mathf.Atan2(a.y - b.y, b.x - a.x) * Mathf.Rad2Deg + offset;
     }
 }

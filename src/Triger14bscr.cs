@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Once armed by state2, the player entering it saves level 15.
+/// Once armed by state2, the player entering it saves level 15, once.
 /// </summary>
 public class Triger14bscr : MonoBehaviour
 {
@@ -15,6 +15,9 @@ public class Triger14bscr : MonoBehaviour
     void OnTriggerEnter2D(Collider2D other)
     {
         if (armed && other.tag == "Player")
+        {
+            armed = false;
             StoryScr.instance.save(15);
+        }
     }
 }

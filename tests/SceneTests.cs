@@ -145,9 +145,9 @@ public class SceneTests
         Assert.Equal(20 * 0.5625f, Camera.main.orthographicSize, 3);
         cam.isAcs = true;
         cam.minMaxAcs = new Vector2(2, 2);
-        Host.Tilt(1, 0, 0);
+        Host.Tilt(1, 0.5f, 0);
         Host.Seconds(3);
-        Assert.True(Cam == new Vector3(32, 4, -10));
+        Assert.True(Cam == new Vector3(32, 4 + 2 * 0.5f * 5 / 3.5f, -10));
     }
 
     [Fact] // Plates pressed by the hero tell doors, walls, the stage and StartGame02scr.
@@ -383,10 +383,10 @@ public class SceneTests
         Host.Frames(25);
         Assert.True(wall.color.a == 1);
         var hd = star.transform.GetChild(0);
-        At(65);
-        Assert.True(hd.localScale.x == -1 && hd.eulerAngles.z is >= -35 and <= 0);
-        At(55);
-        Assert.True(hd.localScale.x == 1 && hd.eulerAngles.z is >= 0 and <= 40);
+        At(70); // 24.23 degrees below the head, to the right and to the left
+        Assert.True(hd.localScale.x == -1 && Mathf.Abs(hd.eulerAngles.z + 24.23f) < 0.01f);
+        At(50);
+        Assert.True(hd.localScale.x == 1 && Mathf.Abs(hd.eulerAngles.z - 29.23f) < 0.01f);
         H.setPlace(60, 5);
         Host.Seconds(0.5f);
         Assert.True(PlayerPrefs.GetInt("cam7") == 1 && star.transform.position.y < 4);

@@ -97,7 +97,7 @@ public class StoryTests
         Assert.Single(aus.played);
     }
 
-    [Fact] // Stage 14: rope, side walls, doThis(0) arms Triger14b (-> 15), arrow released at the edge.
+    [Fact] // Stage 14: rope, side walls, doThis(0) arms Triger14b (-> 15 once), arrow released at the edge.
     public void Stage14()
     {
         part1scr p = null;
@@ -116,7 +116,7 @@ public class StoryTests
         }, 13);
         Host.Frames(2);
         var lr = p.lrs.GetComponent<LineRenderer>();
-        Assert.Equal(new Vector3(-5, 3, 0), lr.GetPosition(0));
+        Assert.Equal(new Vector3(-5, 3, -10), lr.GetPosition(0));
         Assert.Equal(new Vector3(2, 2, 0), lr.GetPosition(1));
         At(4, 0.5f, 2);
         float cx = Camera.main.transform.position.x;
@@ -131,6 +131,10 @@ public class StoryTests
         Act(false, p.walls);
         At(4, 0.5f, 2);
         Assert.Equal(15, World.Level);
+        StoryScr.instance.save(16);
+        At(0, 0.5f, 2);
+        At(4, 0.5f, 2);
+        Assert.Equal(16, World.Level);
         var bcs = p.btnr.GetComponent<ButtonInGameScr>();
         Point(p.btnr.transform.position, true);
         Assert.True(bcs.isPressed);

@@ -90,8 +90,10 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) => SendMessage(methodName, null);
 
+        /// <summary>Calls the method on each script; an object inactive in the hierarchy gets nothing.</summary>
         public void SendMessage(string methodName, object value)
         {
+            if (!activeInHierarchy) return;
             foreach (var mb in components.OfType<MonoBehaviour>().ToList())
                 Host.Call(mb, methodName, value);
         }
