@@ -71,6 +71,8 @@ public class ArcPlatformScr : MonoBehaviour {
             }
         }
 
+        // Range is -5.2 to maxx; step2 widens maxx to 15 and step3 to 45.
+        pvec.x = Mathf.Clamp(pvec.x, -5.2f, maxx);
         // A player overlapping the platform box is shifted by this frame's x step, so the hero
         // rides along.
         Collider2D[] triggerCols = Physics2D.OverlapBoxAll(tr.position, new Vector2(.9f, 1f), 0);
@@ -82,8 +84,6 @@ public class ArcPlatformScr : MonoBehaviour {
             }
         }
         old_x = pvec.x;
-        // Range is -5.2 to maxx; step2 widens maxx to 15 and step3 to 45.
-        pvec.x = Mathf.Clamp(pvec.x, -5.2f, maxx);
         tr.localPosition = pvec;
         if (!started)
         {

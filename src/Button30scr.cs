@@ -36,8 +36,8 @@ public class Button30scr : MonoBehaviour {
         v1 = tr.localPosition;
         v2 = tr.localPosition;
         v2.y -= 0.1f;
-        // With no mask this tests any layer, unlike the layerMask checks in Update.
-        if (bc.IsTouchingLayers()) {
+        // A contact on layerMask at wake starts the plate pressed.
+        if (bc.IsTouchingLayers(layerMask)) {
             isPressed = true;
         }
         aus = GetComponent<AudioSource>();

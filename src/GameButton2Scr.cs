@@ -27,9 +27,8 @@ public class GameButton2Scr : MonoBehaviour
         v1 = tr.localPosition;
         v2 = tr.localPosition;
         v2.y -= 0.1f;
-        // The check here uses all layers, not layerMask, and no targets are notified for a contact
-        // present at wake.
-        if(bc.IsTouchingLayers())
+        // No targets are notified for a contact on layerMask present at wake.
+        if(bc.IsTouchingLayers(layerMask))
         {
             isPressed = true;
         }

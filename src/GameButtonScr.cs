@@ -30,7 +30,7 @@ public class GameButtonScr : MonoBehaviour {
         v2.y -= 0.1f; 
         // Contact at wake marks the plate pressed without notifying targets, so targets fire only
         // when that contact ends.
-        if(bc.IsTouchingLayers())
+        if(bc.IsTouchingLayers(layerMask))
         {
             isPressed = true;
         }

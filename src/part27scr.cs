@@ -18,6 +18,10 @@ public class part27scr : partScr {
     private bool flag3; //пауза перед тем, как начинать проверять нажатие
     private Vector3 mp, sp;
     private bool flag2;
+    /// <summary>
+    /// The held press began where a swipe is checked, so sp is its start point.
+    /// </summary>
+    private bool pressed;
     void Awake()
     {
         instance = this;
@@ -32,6 +36,8 @@ public class part27scr : partScr {
 	
 	void Update ()
     {
+        if (!Input.GetMouseButton(0))
+            pressed = false;
         if (timer > 0)
         {
             timer -= Time.deltaTime;
@@ -41,12 +47,15 @@ public class part27scr : partScr {
         if (flag3 && !flag)
         {
             mp = Input.mousePosition;
-            // Touches in the bottom 20% of the screen are ignored.
+            // Touches in the bottom 20% of the screen are ignored, and so are drags whose press was.
             if (mp.y < Screen.height * 0.2f)
                 return;
             if (Input.GetMouseButtonDown(0))
+            {
                 sp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            if(Input.GetMouseButton(0))
+                pressed = true;
+            }
+            if(Input.GetMouseButton(0) && pressed)
             {
                 // A drag longer than 6 world units from the press point swaps b1 for b2. flag
                 // stops further checks.
@@ -63,7 +72,7 @@ public class part27scr : partScr {
     public override void doThis(int did = 0)
     {
         // did 0 is handled before the flag2 guard. It starts the 10 second countdown, which
-        // timFunc lowers every second.
+        // timFunc lowers every second; at zero the stage fails.
         if(did == 0 && step == 0)
         {
             lt.setText("text1_43");
@@ -98,10 +107,15 @@ public class part27scr : partScr {
 
     public void timFunc()
     {
+        if (flag2)
+            return;
         count--;
         tm.text = count.ToString();
-        // Reschedules itself every second.
-        Invoke("timFunc", 1);
+        // Reschedules itself every second until zero fails the stage.
+        if (count == 0)
+            doThis(2);
+        else
+            Invoke("timFunc", 1);
     }
 
     public void goRest()

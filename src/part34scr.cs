@@ -16,11 +16,12 @@ public class part34scr : partScr
     void Start()
     {
         // On reload after saving 34001, the door stays hidden and the light sensor is read
-        // straight away.
+        // straight away, so passing x 90 does not save 34001 again.
         if(StoryScr.instance.nowLevel == 34001)
         {
             door.SetActive(false);
             AndBri.instance.registerLight();
+            f = true;
         }
     }
 

@@ -174,7 +174,7 @@ public class SceneTests
         Assert.False(door2.activeSelf);
     }
 
-    [Fact] // Plate rules: layer mask, revert, type-1 door once, level check before once.
+    [Fact] // Plate rules: layer mask, revert, type-1 door once, level check before once, wake contact.
     public void PlateRules()
     {
         GameObject doorA = null, doorB = null, doorC = null;
@@ -205,6 +205,19 @@ public class SceneTests
         Assert.False(doorC.activeSelf);
         At(9);
         Assert.True(doorA.activeSelf);
+        var crate = Build.Solid("crate", 12, 0.3f, 0.5f, 0.5f); // off the mask, on the plate as it wakes
+        crate.Add<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
+        var pl = Build.Trigger("plate", 12, 0.2f, 1, 0.4f);
+        Host.Frame();
+        G("base", 0, 0, pl.transform);
+        G("top", 0, 0.1f, pl.transform);
+        pl.Add<AudioSource>();
+        var once = G("once").Add<DoorScr>();
+        once.type = 1;
+        var gb = pl.Add<GameButtonScr>();
+        (gb.layerMask, gb.dson) = ((LayerMask)(1 << 8), new DoSmthOnScr[] { once });
+        At(12.45f);
+        Assert.False(once.gameObject.activeSelf);
     }
 
     [Fact] // A checkpoint switches and saves; a reload starts at its stage with it applied.

@@ -455,7 +455,7 @@ public class StoryTests
         Act(true, StoryScr.instance.parts[28]);
     }
 
-    [Fact] // Swipes before the start or low do nothing; did 2 fails once (did 1 ignored), restarts.
+    [Fact] // Swipes before the start or low do nothing; the countdown's end fails once (did 1 ignored), restarts.
     public void Stage27GuardsAndFail()
     {
         part27scr p = null;
@@ -465,7 +465,8 @@ public class StoryTests
         p.doThis(0);
         Swipe(100);
         Act(true, p.b1);
-        p.doThis(2);
+        Host.Seconds(10);
+        Assert.Equal("0", p.tc.GetComponent<TextMesh>().text);
         p.doThis(1);
         Assert.Equal(27, World.Level);
         Assert.NotEqual("", World.Shown(p.txt2));
