@@ -31,12 +31,18 @@ public class SceneTests
         Assert.NotSame(h, H);
     }
 
-    static GameObject Plate<P>(float x, int layer, params DoSmthOnScr[] ds) where P : Component, new()
+    static GameObject PlateBody(float x)
     {
         var g = Build.Trigger("plate", x, 0.2f, 1, 0.4f);
         G("base", 0, 0, g.transform);
         G("top", 0, 0.1f, g.transform);
         g.Add<AudioSource>();
+        return g;
+    }
+
+    static GameObject Plate<P>(float x, int layer, params DoSmthOnScr[] ds) where P : Component, new()
+    {
+        var g = PlateBody(x);
         dynamic b = g.Add<P>();
         b.layerMask = (LayerMask)(1 << layer);
         b.dson = ds;
@@ -207,11 +213,8 @@ public class SceneTests
         Assert.True(doorA.activeSelf);
         var crate = Build.Solid("crate", 12, 0.3f, 0.5f, 0.5f); // off the mask, on the plate as it wakes
         crate.Add<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
-        var pl = Build.Trigger("plate", 12, 0.2f, 1, 0.4f);
+        var pl = PlateBody(12);
         Host.Frame();
-        G("base", 0, 0, pl.transform);
-        G("top", 0, 0.1f, pl.transform);
-        pl.Add<AudioSource>();
         var once = G("once").Add<DoorScr>();
         once.type = 1;
         var gb = pl.Add<GameButtonScr>();
