@@ -4,7 +4,7 @@ public class part26scr : partScr
 {
     public GameObject gameOver;
     public Transform plase1, plase2, win;
-    private bool lose, flag, start, fl;
+    private bool lost, flag, start, fl;
     public GameObject corpse;
     public float jump = 5;
     public float speed = 6;
@@ -25,7 +25,7 @@ public class part26scr : partScr
     /// </summary>
     void Update()
     {
-        if (lose)
+        if (lost)
             return;
 
         if (!flag)
@@ -87,7 +87,7 @@ public class part26scr : partScr
 
         if (HeroScr.instance.getX() > 97)
         {
-            lose = true;
+            lost = true;
             doThis(0);
         }
 
