@@ -10,11 +10,11 @@ public class part24scr : partScr
     public GameObject uipart, btn, door;
     public UnityEngine.UI.Image bimg;
     public AudioSource aus;
-    float xx, pwin, uy, sxx, startpos;
+    float xx, pwin, dragStartX, sxx, startpos;
     private Transform tr, btr;
     /// <summary>
-    /// 0 means the panel is at rest at startpos; the values in the existing comment follow the
-    /// slide states set in FixedUpdate and du.
+    /// 0 means the panel is at rest at startpos. 1 slides it right, 2 holds it open at x 0 and 3
+    /// slides it back left; FixedUpdate and du set them.
     /// </summary>
     private int state; //1-right 2-center 3-left
     private Vector3 vec,pvec,vv;
@@ -213,7 +213,7 @@ public class part24scr : partScr
     public void fd()
     {
         // Remembers the screen x where the drag started.
-        uy = Input.mousePosition.x;
+        dragStartX = Input.mousePosition.x;
     }
     public void du()
     {
@@ -238,7 +238,7 @@ public class part24scr : partScr
     public void fdrag()
     {
         // The panel follows the finger, offset by the drag distance from where the panel rested.
-        vv.x = sxx + Input.mousePosition.x - uy;
+        vv.x = sxx + Input.mousePosition.x - dragStartX;
         tr.localPosition = vv;
 
         // Dragging past x 640 while the key message is visible releases the key once. isWin2 then
