@@ -313,13 +313,11 @@ public class CameraFollowScr : MonoBehaviour
     }
     public float getBotWC()
     {
-        Vector3 v = Vector3.zero;
-        return Camera.main.ScreenToWorldPoint(v).y;
+        return Camera.main.ScreenToWorldPoint(Vector3.zero).y;
     }
     public float getHeightWC()
     {
-        float a = getTopWC() - getBotWC();
-        return a;
+        return getTopWC() - getBotWC();
     }
     public void changeMinMax(float new_min_x, float new_max_x, float new_min_y, float new_max_y)
     {

@@ -5,7 +5,6 @@ public class RevertedObjScr : MonoBehaviour {
     public float angSpeed;
     public Vector2 spd;
     Vector3 spd3 = Vector3.zero;
-    public RevertedObjScr() { }
 
     void Awake()
     {

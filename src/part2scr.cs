@@ -66,8 +66,7 @@ public class part2scr : MonoBehaviour {
         // so press and release reach them during multi-touch.
         if(Input.touchCount > 0)
         {
-            Vector3 v = Vector3.zero;
-            v = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+            Vector3 v = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
             if (MyConst.dist(v,pauseStuff.transform.GetChild(3).position) < 1.5f)
             {
                 if(Input.touches[0].phase == TouchPhase.Began)

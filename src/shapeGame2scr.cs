@@ -1,10 +1,5 @@
 using UnityEngine;
 public class shapeGame2scr : MonoBehaviour {
-    
-    public shapeGame2scr()
-    {
-
-    }
 
     private void OnTriggerEnter2D(Collider2D other)
     {
